@@ -9,7 +9,7 @@ using System.Threading;
 namespace RapidWare.Classes
 {
     /// <summary>
-    /// Joins the one fixed channel on the one fixed server and writes every chat event as a line in
+    /// Joins the one fixed channel on the server of the chatserver setting and writes every chat event as a line in
     /// the RapidWare chat window.
     /// </summary>
     class ChatManager
@@ -19,7 +19,7 @@ namespace RapidWare.Classes
 
 
         private static string channel = "#RapidWareX";
-        private static string server = "ssl.austirc.net";
+        private static string server { get { return Properties.Settings.Default.chatserver; } }
 
         /// <summary>
         /// Sent only by Connect through Login, so a nickname change takes effect at the next
