@@ -89,22 +89,25 @@ namespace RapidShareServer
             {
                 try
                 {
+                    // Connections are kept alive: every answer has its Content-Length.
                     NetworkStream stream = client.GetStream();
-                    string requestLine = ReadLine(stream);
-                    if (string.IsNullOrEmpty(requestLine)) return;
-                    StringBuilder log = new StringBuilder(requestLine);
-                    NameValueCollection headers = new NameValueCollection(StringComparer.OrdinalIgnoreCase);
-                    string line;
-                    while (!string.IsNullOrEmpty(line = ReadLine(stream)))
+                    string requestLine;
+                    while (!string.IsNullOrEmpty(requestLine = ReadLine(stream)))
                     {
-                        log.Append("\n").Append(line);
-                        int colon = line.IndexOf(':');
-                        if (colon > 0) headers.Add(line.Substring(0, colon).Trim(), line.Substring(colon + 1).Trim());
-                    }
-                    lock (Requests) Requests.Add(log.ToString());
+                        StringBuilder log = new StringBuilder(requestLine);
+                        NameValueCollection headers = new NameValueCollection(StringComparer.OrdinalIgnoreCase);
+                        string line;
+                        while (!string.IsNullOrEmpty(line = ReadLine(stream)))
+                        {
+                            log.Append("\n").Append(line);
+                            int colon = line.IndexOf(':');
+                            if (colon > 0) headers.Add(line.Substring(0, colon).Trim(), line.Substring(colon + 1).Trim());
+                        }
+                        lock (Requests) Requests.Add(log.ToString());
 
-                    string[] parts = requestLine.Split(' ');
-                    Answer(stream, parts[0], new Uri(parts[1]), headers);
+                        string[] parts = requestLine.Split(' ');
+                        Answer(stream, parts[0], new Uri(parts[1]), headers);
+                    }
                 }
                 catch (Exception)
                 {
@@ -226,13 +229,13 @@ namespace RapidShareServer
 
         private void SendStatus(Stream stream, string status)
         {
-            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Length: 0\r\n\r\n");
         }
 
         private void SendText(Stream stream, string text)
         {
             byte[] body = Encoding.UTF8.GetBytes(text);
-            Write(stream, "HTTP/1.1 200 OK\r\nContent-Type: text/plain\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+            Write(stream, "HTTP/1.1 200 OK\r\nContent-Type: text/plain\r\nContent-Length: " + body.Length + "\r\n\r\n");
             stream.Write(body, 0, body.Length);
         }
 
@@ -261,7 +264,7 @@ namespace RapidShareServer
                     if (bounds[1] != "") end = Math.Min(long.Parse(bounds[1]), length - 1);
                     if (start >= length)
                     {
-                        Write(stream, "HTTP/1.1 416 Range Not Satisfiable\r\nContent-Range: bytes */" + length + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                        Write(stream, "HTTP/1.1 416 Range Not Satisfiable\r\nContent-Range: bytes */" + length + "\r\nContent-Length: 0\r\n\r\n");
                         return;
                     }
                     status = "206 Partial Content";
@@ -269,7 +272,7 @@ namespace RapidShareServer
                 }
                 long count = end - start + 1;
                 Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: application/octet-stream\r\nAccept-Ranges: bytes\r\n" + extra
-                    + "Content-Length: " + count + "\r\nConnection: close\r\n\r\n");
+                    + "Content-Length: " + count + "\r\n\r\n");
                 if (method == "HEAD") return;
 
                 file.Seek(start, SeekOrigin.Begin);
