@@ -2766,48 +2766,57 @@ namespace RapidWare
                 DialogResult result = dialog.ShowDialog();
                 if (result == DialogResult.OK)
                 {
-                    ImportExportManager manager = new ImportExportManager();
-                    RapidFile rapidFile = manager.Import(dialog.FileName);
-
-                    // A protected archive is never queued directly, even with add-on-import set.
-                    // Its links go into the text box under a "# name" header, followed by a "#
-                    // password:" line.
-                    if (!this.addlinksonimport || !rapidFile.Password.Equals(""))
-                    {
-                        // A blank line separates the imported block from text already in the box.
-                        if(!txtAddLinks.Text.Equals("")) txtAddLinks.Text += "\r\n\r\n";
-                        txtAddLinks.Text += "# " + rapidFile.Name;
-                    }
-                    foreach (string url in rapidFile.Links)
-                    {
-                        if (this.addlinksonimport)
-                        {
-                            this.downloadManager.DownloadList.Enqueue(new Download(url));
-                        }
-                        else
-                        {
-                            txtAddLinks.Text += "\r\n" + url;
-                        }
-                    }
-                    if (!rapidFile.Password.Equals(""))
-                    {
-                        txtAddLinks.Text += "\r\n# password: " + rapidFile.Password;
-                    }
-                    if (this.addlinksonimport)
-                    {
-                        RefreshDownloadTable(null, 0);
-                        tabControl1.SelectedIndex = 0;
-                        this.downloadManager.Pauze = false;
-                        cookieManager.getCookie();
-                        setLoggedInImage();
-                        this.downloadManager.startDownloads();
-                        ShowStatusMessageBox();
-                    }
+                    importFile(dialog.FileName);
                 }
             }
             catch
             {
                 MessageBox.Show("Could not import file !", "Error");
+            }
+        }
+
+        /// <summary>
+        /// Reads a .rapid file: its links are queued, or written to the Add Links box, as the
+        /// settings say. Throws when the file can't be read.
+        /// </summary>
+        private void importFile(string fileName)
+        {
+            ImportExportManager manager = new ImportExportManager();
+            RapidFile rapidFile = manager.Import(fileName);
+
+            // A protected archive is never queued directly, even with add-on-import set.
+            // Its links go into the text box under a "# name" header, followed by a "#
+            // password:" line.
+            if (!this.addlinksonimport || !rapidFile.Password.Equals(""))
+            {
+                // A blank line separates the imported block from text already in the box.
+                if(!txtAddLinks.Text.Equals("")) txtAddLinks.Text += "\r\n\r\n";
+                txtAddLinks.Text += "# " + rapidFile.Name;
+            }
+            foreach (string url in rapidFile.Links)
+            {
+                if (this.addlinksonimport && rapidFile.Password.Equals(""))
+                {
+                    this.downloadManager.DownloadList.Enqueue(new Download(url));
+                }
+                else
+                {
+                    txtAddLinks.Text += "\r\n" + url;
+                }
+            }
+            if (!rapidFile.Password.Equals(""))
+            {
+                txtAddLinks.Text += "\r\n# password: " + rapidFile.Password;
+            }
+            if (this.addlinksonimport)
+            {
+                RefreshDownloadTable(null, 0);
+                tabControl1.SelectedIndex = 0;
+                this.downloadManager.Pauze = false;
+                cookieManager.getCookie();
+                setLoggedInImage();
+                this.downloadManager.startDownloads();
+                ShowStatusMessageBox();
             }
         }
 
