@@ -1,6 +1,7 @@
 // Stand-in for the SmartIrc4net library, which no registry serves: the members that RapidWare's
 // ChatManager calls, speaking IRC (RFC 1459) over TCP.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
@@ -36,7 +37,7 @@ namespace Meebey.SmartIrc4net
         private StreamReader reader;
         private StreamWriter writer;
         private object sendLock = new object();
-        private DateTime lastSend = DateTime.MinValue;
+        private BlockingCollection<string> sendQueue;
         private bool registered = false;
         private List<string> pendingJoins = new List<string>();
         private Dictionary<string, Dictionary<string, ChannelUser>> channels = new Dictionary<string, Dictionary<string, ChannelUser>>(StringComparer.OrdinalIgnoreCase);
@@ -92,6 +93,10 @@ namespace Meebey.SmartIrc4net
                     writer.NewLine = "\r\n";
                     writer.AutoFlush = true;
                     Connected = true;
+                    sendQueue = new BlockingCollection<string>();
+                    Thread sender = new Thread(SendLoop);
+                    sender.IsBackground = true;
+                    sender.Start();
                     if (OnConnected != null) OnConnected();
                     return true;
                 }
@@ -156,7 +161,13 @@ namespace Meebey.SmartIrc4net
         {
             if (!Connected) return;
             if (OnDisconnect != null) OnDisconnect();
-            Send("QUIT");
+            try
+            {
+                writer.WriteLine("QUIT");
+            }
+            catch (IOException)
+            {
+            }
             Close();
         }
 
@@ -188,21 +199,27 @@ namespace Meebey.SmartIrc4net
             {
                 if (!Connected) return;
                 Connected = false;
+                sendQueue.CompleteAdding();
                 client.Close();
             }
             if (OnDisconnected != null) OnDisconnected();
         }
 
         /// <summary>
-        /// Sends one line, at most one each SendDelay milliseconds.
+        /// Queues one line; the lines are sent in order, at most one each SendDelay milliseconds.
         /// </summary>
         private void Send(string line)
         {
             lock (sendLock)
             {
-                if (!Connected) return;
-                int wait = SendDelay - (int)(DateTime.Now - lastSend).TotalMilliseconds;
-                if (wait > 0) Thread.Sleep(wait);
+                if (Connected) sendQueue.Add(line);
+            }
+        }
+
+        private void SendLoop()
+        {
+            foreach (string line in sendQueue.GetConsumingEnumerable())
+            {
                 try
                 {
                     writer.WriteLine(line);
@@ -210,7 +227,10 @@ namespace Meebey.SmartIrc4net
                 catch (IOException)
                 {
                 }
-                lastSend = DateTime.Now;
+                catch (ObjectDisposedException)
+                {
+                }
+                Thread.Sleep(SendDelay);
             }
         }
 

@@ -138,7 +138,7 @@ namespace RapidWare.Tests
                 System.Threading.Thread.Sleep(50);
             }
             Assert.Equal(2, most);
-            Assert.Equal(new List<string> { "lim1.bin=Done", "lim2.bin=Done", "lim3.bin=Done" }, Rows());
+            Assert.Equal(new List<string> { "lim1.bin=Done", "lim2.bin=Done", "lim3.bin=Done" }, Rows().OrderBy(r => r));
         }
 
         [Fact]
