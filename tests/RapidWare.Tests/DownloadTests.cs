@@ -58,6 +58,7 @@ namespace RapidWare.Tests
         {
             string a = AddFile("first.bin", 150000);
             string b = AddFile("second.bin", 70000);
+            Ui(() => manager.Playsoundwhenfinished = true);
             Add(a, b);
             Assert.True(WaitFor(Idle, 30));
             Assert.Equal(File.ReadAllBytes(Path.Combine(Files, "first.bin")), File.ReadAllBytes(Path.Combine(folder, "first.bin")));
