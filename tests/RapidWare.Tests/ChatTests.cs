@@ -16,9 +16,30 @@ namespace RapidWare.Tests
     /// The Chat tab against Debian's ngircd on 127.0.0.1:6667, started here when none runs, with a
     /// second plain client in the channel.
     /// </summary>
-    public class ChatTests : IDisposable
+    public class ChatTests : IDisposable, IClassFixture<ChatTests.Ngircd>
     {
-        private static Process ngircd;
+        /// <summary>
+        /// Starts ngircd with a config of its own when no server listens, and stops it after.
+        /// </summary>
+        public class Ngircd : IDisposable
+        {
+            private Process ngircd;
+
+            public Ngircd()
+            {
+                if (ServerRuns()) return;
+                string conf = Path.Combine(Dir, "ngircd.conf");
+                File.WriteAllText(conf, "[Global]\nName = irc.local\nInfo = RapidWareX tests\nListen = 127.0.0.1\nPorts = 6667\n[Limits]\nMaxNickLength = 30\n[Options]\nPAM = no\nIdent = no\nDNS = no\n");
+                ngircd = Process.Start(new ProcessStartInfo("ngircd", "-n -f " + conf) { UseShellExecute = false, RedirectStandardOutput = true });
+                Assert.True(WaitFor(ServerRuns, 10));
+            }
+
+            public void Dispose()
+            {
+                if (ngircd != null) ngircd.Kill();
+            }
+        }
+
         private RapidWare form;
         private TcpClient other;
         private StreamWriter otherWriter;
@@ -39,14 +60,6 @@ namespace RapidWare.Tests
 
         public ChatTests()
         {
-            if (!ServerRuns())
-            {
-                string conf = Path.Combine(Dir, "ngircd.conf");
-                File.WriteAllText(conf, "[Global]\nName = irc.local\nInfo = RapidWareX tests\nListen = 127.0.0.1\nPorts = 6667\n[Limits]\nMaxNickLength = 30\n[Options]\nPAM = no\nIdent = no\nDNS = no\n");
-                ngircd = Process.Start(new ProcessStartInfo("ngircd", "-n -f " + conf) { UseShellExecute = false, RedirectStandardOutput = true });
-                AppDomain.CurrentDomain.ProcessExit += delegate { ngircd.Kill(); };
-                Assert.True(WaitFor(ServerRuns, 10));
-            }
             ResetSettings();
             Settings.Default.chatnickname = "rwxuser";
             Settings.Default.Save();
