@@ -179,7 +179,8 @@ namespace Meebey.SmartIrc4net
             try
             {
                 string line;
-                while ((line = reader.ReadLine()) != null)
+                // What the server sends after our own Disconnect, such as its answer to QUIT, is dropped.
+                while ((line = reader.ReadLine()) != null && Connected)
                 {
                     Dispatch(line);
                 }

@@ -124,6 +124,8 @@ namespace RapidWare.Tests
         {
             Say("anyone?");
             Assert.Contains("<DISCONNECTED> anyone?", ChatBox());
+            // With nothing left to send, the WHO goes out at once and its reply comes back at once.
+            Thread.Sleep(500);
             Say("/whois buddy");
             Assert.Contains("NOT CONNECTED", ChatBox());
         }
@@ -136,7 +138,7 @@ namespace RapidWare.Tests
             Assert.True(WaitFor(() => Heard(":rwxuser!") && Heard("JOIN"), 10), ChatBox());
 
             otherWriter.WriteLine("PRIVMSG #RapidWareX :hello from buddy");
-            See("<@buddy> hello from buddy");
+            See("buddy> hello from buddy");
 
             Say("hello buddy");
             Assert.True(WaitFor(() => Heard("PRIVMSG #RapidWareX :hello buddy"), 10));

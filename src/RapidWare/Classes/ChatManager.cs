@@ -174,10 +174,11 @@ namespace RapidWare.Classes
                                 break;
                             }
 
+                            // This lets OnWho print only the reply to this request. It is set before
+                            // the request goes out, as the reply can come back at once.
+                            waitingForWhoReply = true;
                             irc.Who(splitted[1]);
                             rapidware.AddSystemLineToChatChannel("WHOIS "+splitted[1]);
-                            // This lets OnWho print only the reply to this request.
-                            waitingForWhoReply = true;
                         }
                         break;
 

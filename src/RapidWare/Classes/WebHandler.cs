@@ -469,19 +469,19 @@ namespace RapidWare.Classes
                             }
                             else if (uri.StartsWith("/Start"))
                             {
-                                rapidware.startDownloadButton_Click(null, null);
+                                rapidware.Invoke(new EventHandler(rapidware.startDownloadButton_Click), new object[] { null, null });
                             }
                             else if (uri.StartsWith("/Pause"))
                             {
-                                rapidware.pauzeDownloadsButton_Click(null, null);
+                                rapidware.Invoke(new EventHandler(rapidware.pauzeDownloadsButton_Click), new object[] { null, null });
                             }
                             else if (uri.StartsWith("/ClearAll"))
                             {
-                                rapidware.clearAllButton_Click(null, null);
+                                rapidware.Invoke(new EventHandler(rapidware.clearAllButton_Click), new object[] { null, null });
                             }
                             else if (uri.StartsWith("/ClearFinished"))
                             {
-                                rapidware.clearFinishedButton_Click(null, null);
+                                rapidware.Invoke(new EventHandler(rapidware.clearFinishedButton_Click), new object[] { null, null });
                             }
                             else if (uri.StartsWith("/DownloadList"))
                             {
