@@ -103,6 +103,26 @@ namespace RapidWare.Tests
         }
 
         [Fact]
+        public void SavedLinksStartOnStartup()
+        {
+            string folder = ResetSettings();
+            Settings.Default.autostartdownloadsonstartup = true;
+            Settings.Default.downloads = new System.Collections.Specialized.StringCollection();
+            Settings.Default.downloads.Add(AddFile("early.bin", 20000));
+            Settings.Default.Save();
+            RapidWare form = NewForm();
+            try
+            {
+                Assert.True(WaitFor(() => Ui(() => form.GetDownloadManager().FinishedDownloadList.Count == 1), 20));
+                Assert.Equal(20000, new System.IO.FileInfo(System.IO.Path.Combine(folder, "early.bin")).Length);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
         public void LinksAreSavedOnExitAndRestored()
         {
             ResetSettings();
