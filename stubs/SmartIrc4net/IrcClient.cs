@@ -27,7 +27,6 @@ namespace Meebey.SmartIrc4net
 
     public class ChannelUser
     {
-        public string Nick { get; set; }
         public bool IsOp { get; set; }
     }
 
@@ -316,7 +315,6 @@ namespace Meebey.SmartIrc4net
                             if (users.TryGetValue(nick, out user))
                             {
                                 users.Remove(nick);
-                                user.Nick = last;
                                 users[last] = user;
                             }
                         }
@@ -433,7 +431,6 @@ namespace Meebey.SmartIrc4net
             {
                 if (!channels.ContainsKey(channel)) channels[channel] = new Dictionary<string, ChannelUser>(StringComparer.OrdinalIgnoreCase);
                 ChannelUser user = new ChannelUser();
-                user.Nick = nick;
                 user.IsOp = op;
                 channels[channel][nick] = user;
             }
