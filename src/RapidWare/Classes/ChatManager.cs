@@ -9,8 +9,8 @@ using System.Threading;
 namespace RapidWare.Classes
 {
     /// <summary>
-    /// Joins the one fixed channel on the server of the chatserver setting and writes every chat event as a line in
-    /// the RapidWare chat window.
+    /// Joins the one fixed channel on the server of the chatserver setting and writes every chat
+    /// event as a line in the RapidWare chat window.
     /// </summary>
     class ChatManager
     {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
 using System.Web;
 
 namespace RapidWare.Classes
@@ -55,13 +53,7 @@ namespace RapidWare.Classes
             {
                 string url = "http://api.rapidshare.com/cgi-bin/rsapi.cgi?sub=getaccountdetails_v1&withcookie=1&login="
                     + HttpUtility.UrlEncode(Username) + "&password=" + HttpUtility.UrlEncode(Password);
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                request.Timeout = 30000;
-                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-                {
-                    reply = reader.ReadToEnd();
-                }
+                reply = DownloadData.GetText(url);
             }
             catch
             {

@@ -101,6 +101,21 @@ namespace RapidWare.Classes
 			return fileSize;
 		}
 
+		/// <summary>
+		/// The body of a GET as text, for the API's and the homepage's answers and web pages.
+		/// Errors pass to the caller.
+		/// </summary>
+		public static string GetText(string url)
+		{
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+			request.Timeout = 30000;
+			using (WebResponse response = request.GetResponse())
+			using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+			{
+				return reader.ReadToEnd();
+			}
+		}
+
 		public static HttpWebRequest GetRequest(string url, string cookie)
 		{
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
 
 namespace RapidWare.Classes
 {
@@ -14,13 +12,7 @@ namespace RapidWare.Classes
             string html;
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                request.Timeout = 30000;
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-                {
-                    html = reader.ReadToEnd();
-                }
+                html = DownloadData.GetText(url);
             }
             catch
             {

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Threading;
 
 namespace RapidWare.Classes
@@ -48,19 +46,10 @@ namespace RapidWare.Classes
         {
             try
             {
-                List<string> links = new List<string>();
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(supportUrl);
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                foreach (string line in DownloadData.GetText(supportUrl).Split('\n'))
                 {
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
-                    {
-                        if (line.Trim() != "") links.Add(line.Trim());
-                    }
-                }
-                foreach (string link in links)
-                {
+                    string link = line.Trim();
+                    if (link == "") continue;
                     try
                     {
                         Discard(link, cookie);

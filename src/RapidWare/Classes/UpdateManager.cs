@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Net;
 using System.Reflection;
 
 namespace RapidWare.Classes
@@ -31,13 +29,7 @@ namespace RapidWare.Classes
             string reply;
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(versionUrl);
-                request.Timeout = 30000;
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-                {
-                    reply = reader.ReadToEnd().Trim();
-                }
+                reply = DownloadData.GetText(versionUrl).Trim();
             }
             catch
             {
