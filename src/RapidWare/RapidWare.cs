@@ -2330,7 +2330,7 @@ namespace RapidWare
 
         public void SetInputListFromWeb(string inputlist)
         {
-            if (txtAddLinks.InvokeRequired)
+            if (InvokeRequired)
             {
                 SetInputListFromWebCallback cb = new SetInputListFromWebCallback(SetInputListFromWeb);
                 try
@@ -2353,7 +2353,7 @@ namespace RapidWare
 
         public void SetInputListFromAddBridge(string inputlist)
         {
-            if (txtAddLinks.InvokeRequired)
+            if (InvokeRequired)
             {
                 SetInputListFromAddBridgeCallback cb = new SetInputListFromAddBridgeCallback(SetInputListFromAddBridge);
                 try

@@ -41,10 +41,14 @@ namespace RapidWare.Tests
             Settings.Default.webpassword = "letmein";
             Settings.Default.Save();
             form = NewForm();
+            // As under .NET's debugger, a control touched from another thread throws, so a
+            // handler that runs on the server's thread fails the test instead of crashing X11.
+            System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
         }
 
         public void Dispose()
         {
+            System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
             Close(form);
         }
 
@@ -102,6 +106,8 @@ namespace RapidWare.Tests
             Server.KBps = 20;
             try
             {
+                // As in a started program, the Add Links tab has not been shown.
+                Assert.False(Ui(() => Get<System.Windows.Forms.Control>(form, "txtAddLinks").IsHandleCreated));
                 Page("/AddList", "list=" + HttpUtility.UrlEncode(AddFile("web1.bin", 40000) + "\r\n" + AddFile("web2.bin", 40000)));
                 Assert.True(WaitFor(() => Ui(() => form.GetDownloadManager().CurrentDownloadList.Any(d => d.Name == "web1.bin")), 10));
                 Page("/Pause");
