@@ -145,13 +145,12 @@ namespace RapidWare.Tests
         [Fact]
         public void ShutdownRunsWhenAllAreDone()
         {
-            string bin = Path.Combine(Dir, "bin-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(bin);
-            string log = Path.Combine(bin, "log");
-            File.WriteAllText(Path.Combine(bin, "shutdown"), "#!/bin/sh\necho \"$*\" >> " + log + "\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "shutdown")).WaitForExit();
+            // The project's stand-in, first on PATH as in the README's start command.
+            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/bin"));
+            string log = Path.Combine(Dir, "shutdown-" + Guid.NewGuid().ToString("N"));
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            Environment.SetEnvironmentVariable("SHUTDOWN_LOG", log);
             try
             {
                 Ui(() => form.shutdowncomputerwhendone = true);
@@ -163,6 +162,7 @@ namespace RapidWare.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("SHUTDOWN_LOG", null);
             }
         }
 
