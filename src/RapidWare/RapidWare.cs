@@ -1955,6 +1955,8 @@ namespace RapidWare
         {
             try
             {
+                // The splash thread may not have made the splash yet.
+                while (splashscreen == null && th.IsAlive) Thread.Sleep(10);
                 splashscreen.CloseSplash();
                 th.Join();
             }
@@ -3217,7 +3219,11 @@ namespace RapidWare
             List<string> urls = analyzeLinksInput(txtAddLinks.Text, true);
             LinkChecker checker = new LinkChecker();
             List<string> badLinks = checker.CheckLinks(urls);
-            if (badLinks.Count == 0)
+            if (badLinks == null)
+            {
+                MessageBox.Show("Could not check links!", "Error");
+            }
+            else if (badLinks.Count == 0)
             {
                 MessageBox.Show("All files OK!", "Check Links");
             }

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Web;
 using RapidWare.Classes;
+using RapidWare.Classes.Live;
 using RapidWare.Properties;
 using Xunit;
 using static RapidWare.Tests.TestHost;
@@ -56,7 +57,8 @@ namespace RapidWare.Tests
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + path);
             request.Headers.Add("Cookie", cookie);
-            if (range != null) request.AddRange(100, 199);
+            if (range == "range") request.AddRange(100, 199);
+            else if (range != null) request.AddRange(long.Parse(range));
             if (post != null)
             {
                 request.Method = "POST";
@@ -100,8 +102,8 @@ namespace RapidWare.Tests
 
             LogIn();
             Ui(() => form.pauzeDownloadsButton_Click(null, null));
-            Ui(() => form.GetDownloadManager().DownloadList.Enqueue(new Download("http://rapidshare.com/files/1/listed.bin")));
-            Assert.Contains("<td>listed.bin</td><td>Paused</td>", Page("/DownloadList"));
+            Ui(() => form.GetDownloadManager().DownloadList.Enqueue(new Download("http://rapidshare.com/files/1/<i>listed.bin")));
+            Assert.Contains("<td>&lt;i&gt;listed.bin</td><td>Paused</td>", Page("/DownloadList"));
 
             Server.KBps = 20;
             try
@@ -129,10 +131,12 @@ namespace RapidWare.Tests
         [Fact]
         public void StreamerServesRangesPartsAndRarVolumes()
         {
-            LogIn();
             AddFile("single.avi", 5000);
             byte[] single = File.ReadAllBytes(Path.Combine(Files, "single.avi"));
-            using (HttpWebResponse response = Send("/Streamer?type=SNG&list=" + HttpUtility.UrlEncode("http://rapidshare.com/files/1/single.avi"), null, "range"))
+            string singleList = HttpUtility.UrlEncode("http://rapidshare.com/files/1/single.avi");
+            Assert.Contains("<form action='Login'", Page("/Streamer?type=SNG&list=" + singleList));
+            LogIn();
+            using (HttpWebResponse response = Send("/Streamer?type=SNG&list=" + singleList, null, "range"))
             {
                 Assert.Equal(HttpStatusCode.PartialContent, response.StatusCode);
                 Assert.Equal("bytes 100-199/5000", response.Headers["Content-Range"]);
@@ -140,6 +144,16 @@ namespace RapidWare.Tests
                 response.GetResponseStream().CopyTo(memory);
                 Assert.Equal(single.Skip(100).Take(100), memory.ToArray());
             }
+            // A player's usual open-ended range, bytes=4900-
+            using (HttpWebResponse response = Send("/Streamer?type=SNG&list=" + singleList, null, "4900"))
+            {
+                Assert.Equal("bytes 4900-4999/5000", response.Headers["Content-Range"]);
+                Assert.Equal(100, response.ContentLength);
+            }
+            MemoryStream tail = new MemoryStream();
+            string rsCookie = Ui(() => Get<CookieManager>(form, "cookieManager").Cookie);
+            new SingleMovieStreamer().StreamMovie(tail, new Movie(new List<string> { "http://rapidshare.com/files/1/single.avi" }, MovieType.SINGLE, 4900), rsCookie);
+            Assert.Equal(single.Skip(4900), tail.ToArray());
 
             string part1 = AddFile("film.avi.001", 3000);
             string part2 = AddFile("film.avi.002", 2000);

@@ -195,7 +195,7 @@ namespace RapidWare.Classes
                             }
                             // This takes the action text from the typed line. For example, "/me
                             // waves" sends "waves" and shows "<nick> waves".
-                            string m = message.Replace("/me ","");
+                            string m = message.Substring(splitted[0].Length + 1);
                             irc.Message(SendType.Action, channel, m);
                             rapidware.AddSystemLineToChatChannel(irc.Nickname + " " + m);
                         }
@@ -217,7 +217,7 @@ namespace RapidWare.Classes
                             }
                             // This strips the "/msg <nick> " prefix. For example, "/msg bob hi
                             // there" sends "hi there" to bob.
-                            string m = message.Replace(splitted[0] + " " + splitted[1] + " ", "");
+                            string m = message.Substring(splitted[0].Length + splitted[1].Length + 2);
                             irc.Message(SendType.Message, splitted[1], m);
                             rapidware.AddSystemLineToChatChannel("-> *" + splitted[1] + "* " + m);
                         }

@@ -9,7 +9,8 @@ namespace RapidWare.Classes
     class LinkChecker
     {
         /// <summary>
-        /// Links are sent ten per request: 23 links make three requests of 10, 10 and 3.
+        /// Links are sent ten per request: 23 links make three requests of 10, 10 and 3. Null when
+        /// a request fails.
         /// </summary>
         public List<String> CheckLinks(List<string> inputList)
         {
@@ -29,6 +30,7 @@ namespace RapidWare.Classes
                 }
 
                 List<string> resultListShort = PerformLinkCheck(inputListShort);
+                if (resultListShort == null) return null;
 
                 foreach (string element in resultListShort)
                 {
@@ -49,6 +51,7 @@ namespace RapidWare.Classes
                 return resultList;
             }
 
+            HttpWebResponse webresponse = null;
             try
             {
                 // API ANFRAGE
@@ -73,7 +76,7 @@ namespace RapidWare.Classes
                 req.Method = "GET";
 
                 //Getting the Web Response.
-                HttpWebResponse webresponse = (HttpWebResponse)req.GetResponse();
+                webresponse = (HttpWebResponse)req.GetResponse();
                 //Getting a stream from the response
                 String response = (new StreamReader(webresponse.GetResponseStream())).ReadToEnd();
 
@@ -96,13 +99,15 @@ namespace RapidWare.Classes
                     }
                 }
 
-                webresponse.Close();
-
                 return resultList;
             }
             catch
             {
-
+                resultList = null;
+            }
+            finally
+            {
+                if (webresponse != null) webresponse.Close();
             }
 
             return resultList;

@@ -86,7 +86,7 @@ namespace RapidWare.Classes
                 loggedin = true;
             }
 
-            if (uri.IndexOf("/Streamer") == 0)
+            if (uri.IndexOf("/Streamer") == 0 && loggedin)
             {
                 //Stream MP3 or DivX content
                 String uritemp = uri.Replace("/Streamer?", "");
@@ -149,7 +149,7 @@ namespace RapidWare.Classes
                             range = range.Substring(6);
                             String[] ranges = range.Split('-');
                             movie.Range = long.Parse(ranges[0]);
-                            movie.RangeEnd = long.Parse(ranges[1]);
+                            if (ranges[1] != "") movie.RangeEnd = long.Parse(ranges[1]);
                         }
                     }
                     catch
@@ -164,6 +164,8 @@ namespace RapidWare.Classes
                     {
                         if (range != "")
                         {
+                            //An open-ended range (bytes=1234-) runs to the end of the file
+                            if (movie.RangeEnd == 0) movie.RangeEnd = filesize - 1;
                             response.Add("Content-Range", "bytes " + movie.Range + "-" + movie.RangeEnd + "/" + filesize);
                             response.ContentLength = movie.RangeEnd - movie.Range + 1;
                             //206 Partial Content
@@ -516,7 +518,7 @@ namespace RapidWare.Classes
 
             foreach (Download download in rapidware.GetDownloadManager().CurrentDownloadList)
             {
-                content += "<tr><td>" + download.Name + "</td><td>" + download.Progress + "%</td></tr>";
+                content += "<tr><td>" + HttpUtility.HtmlEncode(download.Name) + "</td><td>" + download.Progress + "%</td></tr>";
                 totalcounter++;
                 totalspeed += download.Speed;
             }
@@ -524,7 +526,7 @@ namespace RapidWare.Classes
             {
                 if (!download.Canceled)
                 {
-                    content += "<tr><td>" + download.Name + "</td><td>";
+                    content += "<tr><td>" + HttpUtility.HtmlEncode(download.Name) + "</td><td>";
                     if (download.Retry)
                     {
                         content += "Retry";
@@ -544,13 +546,13 @@ namespace RapidWare.Classes
 
             foreach (Download download in rapidware.GetDownloadManager().FinishedDownloadList)
             {
-                content += "<tr><td>" + download.Name + "</td><td>Done</td></tr>";
+                content += "<tr><td>" + HttpUtility.HtmlEncode(download.Name) + "</td><td>Done</td></tr>";
                 donecounter++;
                 totalcounter++;
             }
             foreach (Download download in rapidware.GetDownloadManager().FailedDownloadList)
             {
-                content += "<tr><td>" + download.Name + "</td><td>Failed</td></tr>";
+                content += "<tr><td>" + HttpUtility.HtmlEncode(download.Name) + "</td><td>Failed</td></tr>";
             }
             content += "</table>";
 

@@ -18,10 +18,12 @@ namespace RapidWare.Classes.Live
                 // first part.
                 request = DownloadData.GetRequest(movie.Links[0], cookie);
                 // A range is sent only when either bound is nonzero; 0 and 0 fetch the whole file.
-                // Both bounds are inclusive, so 100 and 199 ask for 100 bytes.
+                // Both bounds are inclusive, so 100 and 199 ask for 100 bytes; an end of 0 asks
+                // for the rest of the file.
                 if(movie.Range != 0 || movie.RangeEnd != 0)
                 {
-                    request.AddRange((long)movie.Range, (long)movie.RangeEnd);
+                    if (movie.RangeEnd == 0) request.AddRange((long)movie.Range);
+                    else request.AddRange((long)movie.Range, (long)movie.RangeEnd);
                 }
                 response = (HttpWebResponse)request.GetResponse();
 
