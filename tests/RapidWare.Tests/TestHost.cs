@@ -91,6 +91,7 @@ namespace RapidWare.Tests
             Settings.Default.webuienabled = false;
             Settings.Default.downloadfolder = folder;
             Settings.Default.downloads = null;
+            Settings.Default.notepad = "";
             Settings.Default.Save();
             return folder;
         }
