@@ -1988,7 +1988,7 @@ namespace RapidWare
             this.txtPasswordWebUI.Text = Settings.Default.webpassword;
             // Password and port are set before the Checked flag, so the server started from the
             // handler uses the saved values.
-            this.numPortWebUI.Value = (decimal)Settings.Default.webport;
+            this.numPortWebUI.Value = Settings.Default.webport;
             this.chkEnableWebUI.Checked = Settings.Default.webuienabled;
             // Setting Checked raises CheckedChanged only when the value changes. The explicit call
             // makes sure the web server state always matches the saved setting, even when it stays
@@ -2105,7 +2105,7 @@ namespace RapidWare
             txtPassword.Text = cookieManager.Password;
             chkMinimizeToTray.Checked = minimizeToTray;
             chkConfirmClose.Checked = confirmClose;
-            simultaniousSelector.Value = (decimal)downloadManager.SimultaneousDownloads;
+            simultaniousSelector.Value = downloadManager.SimultaneousDownloads;
             chkResumeDownloads.Checked = downloadManager.Resume;
             this.chkSaveLinksOnExit.Checked = Settings.Default.savelinksonexit;
             this.txtDownloadFolder.Text = downloadManager.Downloadfolder;
@@ -2117,8 +2117,8 @@ namespace RapidWare
             this.chkPlaySoundWhenFinished.Checked = this.downloadManager.Playsoundwhenfinished;
             this.txtChatname.Text = this.chatname;
             this.chkAutostartAtTime.Checked = this.autostartattime;
-            this.numAutoStartHours.Value = (decimal)this.autostarttimehours;
-            this.numAutoStartMinutes.Value = (decimal)this.autostarttimeminutes;
+            this.numAutoStartHours.Value = this.autostarttimehours;
+            this.numAutoStartMinutes.Value = this.autostarttimeminutes;
             cookieManager.getCookie();
             setLoggedInImage();
             // Cancel also reconnects and restarts downloads, just as Apply does.
@@ -2133,7 +2133,7 @@ namespace RapidWare
             this.txtPassword.Text = cookieManager.Password;
             this.chkMinimizeToTray.Checked = minimizeToTray;
             this.chkConfirmClose.Checked = confirmClose;
-            this.simultaniousSelector.Value = (decimal)downloadManager.SimultaneousDownloads;
+            this.simultaniousSelector.Value = downloadManager.SimultaneousDownloads;
             this.chkResumeDownloads.Checked = downloadManager.Resume;
             this.txtDownloadFolder.Text = downloadManager.Downloadfolder;
             this.chkRememberAccountDetails.Checked = Settings.Default.rememberaccountdetails;
@@ -2145,8 +2145,8 @@ namespace RapidWare
             this.lblVersion.Text = updateManager.VersionName;
             this.txtChatname.Text = this.chatname;
             this.chkAutostartAtTime.Checked = this.autostartattime;
-            this.numAutoStartHours.Value = (decimal)this.autostarttimehours;
-            this.numAutoStartMinutes.Value = (decimal)this.autostarttimeminutes;
+            this.numAutoStartHours.Value = this.autostarttimehours;
+            this.numAutoStartMinutes.Value = this.autostarttimeminutes;
             setLoggedInImage();
         }
 

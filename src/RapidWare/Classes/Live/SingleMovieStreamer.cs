@@ -22,8 +22,8 @@ namespace RapidWare.Classes.Live
                 // for the rest of the file.
                 if(movie.Range != 0 || movie.RangeEnd != 0)
                 {
-                    if (movie.RangeEnd == 0) request.AddRange((long)movie.Range);
-                    else request.AddRange((long)movie.Range, (long)movie.RangeEnd);
+                    if (movie.RangeEnd == 0) request.AddRange(movie.Range);
+                    else request.AddRange(movie.Range, movie.RangeEnd);
                 }
                 response = (HttpWebResponse)request.GetResponse();
 
