@@ -2993,8 +2993,7 @@ namespace RapidWare
 
 					// The 4-character escape \'02 is replaced by an RTF bold control word, so the
 					// search resumes at the same position on the shorter string.
-					string temp = fragment.Substring(0, characterpos) + "\\b" + (isopened ? " " : "0 ") + fragment.Substring(characterpos + 4);
-					fragment = temp;
+					fragment = fragment.Substring(0, characterpos) + "\\b" + (isopened ? " " : "0 ") + fragment.Substring(characterpos + 4);
 
 					isopened = !isopened;
 				}

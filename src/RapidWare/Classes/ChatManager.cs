@@ -90,13 +90,12 @@ namespace RapidWare.Classes
             
 
             string[] ServerList = {ChatManager.server};
-            int Port = this.port;
 
 
             try
             {
                 // The server requires Login before Join.
-                if (irc.Connect(ServerList, Port))
+                if (irc.Connect(ServerList, port))
                 {
                     irc.Login(nickname, realname, 0, username, "");
                     irc.Join(channel);
