@@ -1917,11 +1917,11 @@ namespace RapidWare
                 string versionsName;
                 RegistryKey dotNet = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subkey);
                 string[] subkeyNames = dotNet.GetSubKeyNames();
-                RegistryKey temp;
+                RegistryKey versionKey;
                 foreach (string versionKeyName in subkeyNames)
                 {
-                    temp = dotNet.OpenSubKey(versionKeyName);
-                    versionsName = (string)temp.GetValue("Version");
+                    versionKey = dotNet.OpenSubKey(versionKeyName);
+                    versionsName = (string)versionKey.GetValue("Version");
                     result.Add(versionKeyName + (versionsName != null ? " (" + versionsName + ")" : ""));
                 }
             }

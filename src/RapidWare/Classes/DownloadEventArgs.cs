@@ -8,37 +8,37 @@ namespace RapidWare.Classes
     /// </summary>
     public class DownloadEventArgs : EventArgs
     {
-        private int p;
-        private string s;
+        private int percentDone;
+        private string state;
         private int speed;
 
         #region Constructor
         public DownloadEventArgs(int percentDone, int speed)
         {
-            p = percentDone;
+            this.percentDone = percentDone;
             this.speed = speed;
         }
 
         public DownloadEventArgs( string state )
         {
-            this.s = state;
+            this.state = state;
         }
 
         public DownloadEventArgs( int percentDone, string state )
         {
-            p = percentDone;
-            this.s = state;
+            this.percentDone = percentDone;
+            this.state = state;
         }
         #endregion 
 
         public int PercentDone
         {
-            get { return p; }
+            get { return percentDone; }
         }
 
         public string DownloadState
         {
-            get { return s; }
+            get { return state; }
         }
 
         public int Speed

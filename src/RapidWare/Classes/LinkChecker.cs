@@ -60,9 +60,9 @@ namespace RapidWare.Classes
                 string fileNameList = "";
                 foreach (string link in inputList)
                 {
-                    string[] lil = link.Split('/');
-                    fileList = fileList + lil[4] + ",";
-                    fileNameList = fileNameList + lil[5] + ",";
+                    string[] linkParts = link.Split('/');
+                    fileList = fileList + linkParts[4] + ",";
+                    fileNameList = fileNameList + linkParts[5] + ",";
                 }
                 fileList = fileList.Substring(0, fileList.Length - 1);
                 fileNameList = fileNameList.Substring(0, fileNameList.Length - 1);

@@ -31,8 +31,8 @@ namespace RapidWare.Classes
             String uri = request.URI;
 
             //If request contains secret cookie then this user is logged in
-            String temp = request.Get("Cookie");
-            if (temp.IndexOf(factory.SecretCookie) >= 0)
+            String cookies = request.Get("Cookie");
+            if (cookies.IndexOf(factory.SecretCookie) >= 0)
             {
                 loggedin = true;
             }
@@ -619,8 +619,8 @@ namespace RapidWare.Classes
 
             String link = "type=" + type + "&list=";
             String tmplinklist = "";
-            foreach(String linklink in links){
-                tmplinklist += linklink + "\r\n";
+            foreach(String movielink in links){
+                tmplinklist += movielink + "\r\n";
             }
             link += HttpUtility.UrlEncode(tmplinklist);
 

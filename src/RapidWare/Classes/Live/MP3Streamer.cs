@@ -21,12 +21,12 @@ namespace RapidWare.Classes.Live
                 request = DownloadData.GetRequest(url, cookie);
                 response = (HttpWebResponse)request.GetResponse();
 
-                int read = 2000000;
-                Byte[] buffer = new Byte[read];
+                int bufferSize = 2000000;
+                Byte[] buffer = new Byte[bufferSize];
 
                 int readBytes;
-                Stream httpWebResponses = response.GetResponseStream();
-                while ((readBytes = httpWebResponses.Read(buffer, 0, read)) > 0)
+                Stream responseStream = response.GetResponseStream();
+                while ((readBytes = responseStream.Read(buffer, 0, bufferSize)) > 0)
                 {
                     stream.Write(buffer, 0, readBytes);
                 }
